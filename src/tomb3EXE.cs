@@ -32,7 +32,7 @@ namespace SecretCounter
 
             fs.Read(buffer, 0, 2);
 
-            valor = BitConverter.ToInt16(buffer, 0);
+            valor = BitConverter.ToUInt16(buffer, 0);
 
             return valor;
         }
@@ -42,6 +42,7 @@ namespace SecretCounter
             long primerByte, ultimoByte;
             int version = -1;
 
+            fs = null;
             try
             {
                 fs = File.OpenRead("Tomb3.exe");
@@ -107,7 +108,7 @@ namespace SecretCounter
             // Only the first 19 of the 30 values read are written back; the rest stay untouched on
             // disk.
             for (i = 0; i < 19; i++)
-                saveInt16(Convert.ToInt16(levels[i]));
+                saveInt16((short)levels[i]);
 
             fs.Close();
         }

@@ -13,6 +13,7 @@ namespace SecretCounter
             {
                 data[0xC56BA + 3 * 2] = 7;
                 data[0xC56BA + 19 * 2] = 5;
+                data[0xC56BA + 5 * 2 + 1] = 0x80;
                 data[size - 1] = 0xFF;
                 File.WriteAllBytes("Tomb3.exe", data);
             }
@@ -30,6 +31,7 @@ namespace SecretCounter
                 Assert.Equal(i + 1, exe.openTR3Exe());
                 Assert.Equal(7, exe.getSecretLevel(3));
                 Assert.Equal(0, exe.getSecretLevel(4));
+                Assert.Equal(32768, exe.getSecretLevel(5));
             }
         }
 
@@ -53,7 +55,12 @@ namespace SecretCounter
         public void OpenWithoutFileGivesMinusOne()
         {
             MakeExe(0);
-            Assert.Equal(-1, new tomb3EXE().openTR3Exe());
+            tomb3EXE exe = new tomb3EXE();
+            Assert.Equal(-1, exe.openTR3Exe());
+            MakeExe(966656);
+            exe.openTR3Exe();
+            File.Delete("Tomb3.exe");
+            Assert.Equal(-1, exe.openTR3Exe());
         }
     }
 }
