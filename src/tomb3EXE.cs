@@ -16,25 +16,20 @@ namespace SecretCounter
 
         void saveInt16(short valor)
         {
-            byte[] buffer = new byte[2];
-
             // GetBytes uses the machine byte order, which on x86 Windows matches the little-endian
             // values in the file.
-            buffer = BitConverter.GetBytes(valor);
+            byte[] buffer = BitConverter.GetBytes(valor);
 
             fs.Write(buffer, 0, 2);
         }
 
         int readInt16()
         {
-            int valor;
             byte[] buffer = new byte[2];
 
             fs.Read(buffer, 0, 2);
 
-            valor = BitConverter.ToUInt16(buffer, 0);
-
-            return valor;
+            return BitConverter.ToUInt16(buffer, 0);
         }
 
         public int openTR3Exe()
